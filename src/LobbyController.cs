@@ -1,0 +1,52 @@
+using TMPro;
+using Unity.Netcode;
+using Unity.Netcode.Transports.UTP;
+using UnityEngine;
+using Steamworks;
+using Netcode.Transports;
+
+public class LobbyController : MonoBehaviour
+{
+    private bool isSteamLobby = false;
+    [SerializeField] private TMP_Text lobbyTitleText;
+
+    private void Awake()
+    {
+        if (!SteamManager.initialized)
+        {
+            return;
+        }
+        if (NetworkManager.Singleton.NetworkConfig.NetworkTransport is SteamNetworkingSocketsTransport)
+        {
+            isSteamLobby = true;
+        }
+
+        if (NetworkManager.Singleton.IsHost)
+        {
+            NetworkManager.Singleton.OnClientConnectedCallback += Sike;
+        }
+    }
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        if (isSteamLobby)
+        {
+            lobbyTitleText.text = SteamFriends.GetPersonaName() + "'s Lobby";
+            return;
+        }
+        lobbyTitleText.text = NetworkManager.Singleton.GetComponent<UnityTransport>().ConnectionData.Address;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        Debug.Log(NetworkManager.Singleton.ConnectedClients.Count);
+    }
+
+    private void Sike(ulong clientId)
+    {
+        Debug.Log(clientId);
+    }
+
+}
