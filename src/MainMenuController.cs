@@ -53,6 +53,7 @@ public class MainMenuController : MonoBehaviour
         {
             NetworkManager.Singleton.GetComponent<SteamNetworkingSocketsTransport>().ConnectToSteamID = steamId;
             NetworkManager.Singleton.StartClient();
+            SceneManager.LoadScene("Lobby");
         }
     }
 
@@ -70,6 +71,7 @@ public class MainMenuController : MonoBehaviour
 
         Debug.Log("Status: " + status.ToString() + " connect: " + success.ToString());
 
+        NetworkManager.Singleton.StartHost();
         SceneManager.LoadScene("Lobby");
     }
 
