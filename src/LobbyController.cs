@@ -41,7 +41,10 @@ public class LobbyController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Debug.Log(NetworkManager.Singleton.ConnectedClients.Count);
+        if (NetworkManager.Singleton.IsHost)
+        {
+            Debug.Log(NetworkManager.Singleton.ConnectedClients.Count);
+        }
     }
 
     private void Sike(ulong clientId)

@@ -25,7 +25,7 @@ public class NetworkManager : MonoBehaviour
 
     public NetworkConfig NetworkConfig { get; } = new();
     public bool IsHost { get; private set; }
-    public List<ulong> ConnectedClients { get; } = new();
+    public List<ulong> ConnectedClients { get => IsHost ? field : throw new InvalidOperationException(); } = new();
 
     public event Action<ulong> OnClientConnectedCallback;
 

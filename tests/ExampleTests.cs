@@ -1,7 +1,6 @@
 using System.Diagnostics;
 using Xunit;
 
-// One class, so that two hosts never run at once.
 public class ExampleTests
 {
     private const string Alice = "STEAM_USER=Alice STEAM_ID=42";
@@ -54,13 +53,13 @@ public class ExampleTests
         var host = Start(Alice);
         host.StandardInput.WriteLine("HostLAN");
         Task.Run(() => SpinWait.SpinUntil(() => host.StandardOutput.ReadLine() is null or "1")).Wait(10000);
-        Assert.Contains("Lobby\n127.0.0.1\n", Play(Start(), "type 127.0.0.1", "JoinLAN"));
+        Assert.EndsWith("Lobby\n127.0.0.1\n", Play(Start(), "type 127.0.0.1", "JoinLAN"));
         Assert.Contains("1\n2\n", Play(host));
     }
 
     [Fact]
     public void SceneControllerLoadsOnlyScenesInTheBuild()
     {
-        Assert.Matches("\nScene Lobby\n\n(0\n)+Scene MainMenu\nWelcome Player\n.+\nButton disabled\nButton disabled\n$", Play(Start(), "LoadScene Lobby", "NextScene", "LoadScene 1", "LoadScene 3"));
+        Assert.Matches("\nScene Lobby\n\nScene MainMenu\nWelcome Player\n.+\nButton disabled\nButton disabled\n$", Play(Start(), "LoadScene Lobby", "NextScene", "LoadScene 1", "LoadScene 3"));
     }
 }
