@@ -6,7 +6,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Steamworks;
-using System.Numerics;
 
 public class MainMenuController : MonoBehaviour
 {
