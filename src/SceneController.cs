@@ -30,7 +30,7 @@ public class SceneController : MonoBehaviour
         int nextIdx = SceneManager.GetActiveScene().buildIndex + 1;
         if (nextIdx < SceneManager.sceneCountInBuildSettings)
         {
-            SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex + 1);
+            SceneManager.LoadScene(nextIdx);
         }
     }
 
