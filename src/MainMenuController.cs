@@ -90,8 +90,8 @@ public class MainMenuController : MonoBehaviour
         UnityTransport transport = NetworkManager.Singleton.GetComponent<UnityTransport>();
         //Prepare proper network transport here
         //I.E: assign it's port, and make sure our LAN address for this device is set
-        string ipAdress = IPAddressUtility.GetLocalIPAddress();
-        transport.SetConnectionData(ipAdress, 12345, "0.0.0.0");
+        string ipAddress = IPAddressUtility.GetLocalIPAddress();
+        transport.SetConnectionData(ipAddress, 12345, "0.0.0.0");
         NetworkManager.Singleton.NetworkConfig.NetworkTransport = transport;
         NetworkManager.Singleton.StartHost();
         SceneManager.LoadScene("Lobby");
@@ -100,8 +100,8 @@ public class MainMenuController : MonoBehaviour
     public void JoinLAN()
     {
         UnityTransport transport = NetworkManager.Singleton.GetComponent<UnityTransport>();
-        string ipAdress = LANAddressField.text;
-        transport.SetConnectionData(ipAdress, 12345, "0.0.0.0");
+        string ipAddress = LANAddressField.text;
+        transport.SetConnectionData(ipAddress, 12345, "0.0.0.0");
         NetworkManager.Singleton.NetworkConfig.NetworkTransport = transport;
         NetworkManager.Singleton.StartClient();
         SceneManager.LoadScene("Lobby");
