@@ -23,7 +23,7 @@ public class LobbyController : MonoBehaviour
 
         if (NetworkManager.Singleton.IsHost)
         {
-            NetworkManager.Singleton.OnClientConnectedCallback += Sike;
+            NetworkManager.Singleton.OnClientConnectedCallback += OnClientConnected;
         }
     }
 
@@ -47,7 +47,7 @@ public class LobbyController : MonoBehaviour
         }
     }
 
-    private void Sike(ulong clientId)
+    private void OnClientConnected(ulong clientId)
     {
         Debug.Log(clientId);
     }
